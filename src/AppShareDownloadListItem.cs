@@ -197,6 +197,34 @@ namespace AppShareDownloadListItem
             System.Diagnostics.Process.Start("explorer.exe", lblRutaErrores.Text);
         }
         /// <summary>
+        /// Conecta al sitio y muestra sus listas; GetContextOrigen informa los errores.
+        /// </summary>
+        private void btnConectSiteSearch_Click(object sender, EventArgs e)
+        {
+            lblSiteSearchError.Visible = false;
+            grpBoxCargandoOrigen.Visible = true;
+            StartProgress();
+            contextConect = GetContextOrigen();
+            if (contextConect != null)
+            {
+                ListCollection listas = contextConect.Web.Lists;
+                contextConect.Load(listas);
+                contextConect.ExecuteQuery();
+                cbListOrigen.DisplayMember = "Title";
+                cbListOrigen.ValueMember = "Value";
+                cbListOrigen.DataSource = listas.Select(l => new AtributosList { Title = l.Title, Value = l.Id.ToString() }).ToList();
+                BloquearComponentesLogueo();
+                DesbloquearOpcionesDescarga();
+                btnDescargarList.Enabled = true;
+            }
+            else
+            {
+                lblSiteSearchError.Visible = true;
+            }
+            grpBoxCargandoOrigen.Visible = false;
+            CloseProgress();
+        }
+        /// <summary>
         /// Obtener los campos correspondientes a la lista de SharePoint
         /// </summary>
         /// <param name="collListItem"></param>
@@ -1799,7 +1827,7 @@ namespace AppShareDownloadListItem
         {
             txturlSiteSearch.Enabled = true;
             txtUserSiteSearch.Enabled = true;
-            txtUserSiteSearch.Enabled = true;
+            txtPasswordSiteSearch.Enabled = true;
         }
 
 
