@@ -176,25 +176,14 @@ namespace AppShareDownloadListItem
         }
         private void lblRutaArchivos_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("explorer.exe", lblRutaArchivos.Text);
+            System.Diagnostics.Process.Start("explorer.exe", "\"" + lblRutaArchivos.Text + "\"");
         }
 
         private void lblRutaErrores_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (cboxUnidad.SelectedValue.ToString() != string.Empty)
-            {
-                // Builds the log location on the selected drive, e.g. "D:\" gives
-                // "D:\logsAppEmptyListItem", while ReportarErrores always writes under the path
-                // field.
-                lblRutaErrores.Text = cboxUnidad.SelectedValue.ToString() + "logsAppEmptyListItem";
-            }
-            else
-            {
-                lblRutaErrores.Text = path;
+            lblRutaErrores.Text = path;
 
-            }
-
-            System.Diagnostics.Process.Start("explorer.exe", lblRutaErrores.Text);
+            System.Diagnostics.Process.Start("explorer.exe", "\"" + lblRutaErrores.Text + "\"");
         }
         /// <summary>
         /// Conecta al sitio y muestra sus listas; GetContextOrigen informa los errores.
@@ -223,6 +212,51 @@ namespace AppShareDownloadListItem
             }
             grpBoxCargandoOrigen.Visible = false;
             CloseProgress();
+        }
+        /// <summary>
+        /// Descarga la lista seleccionada según la opción marcada.
+        /// </summary>
+        private void btnDescargarList_Click(object sender, EventArgs e)
+        {
+            SiteSearchConnect();
+            if (conexionSitio == 1)
+            {
+                grpBoxDescargar.Visible = true;
+                BloquearOpcionesDescarga();
+                StartProgress();
+                List lista = contextConect.Web.Lists.GetById(new Guid(cbListOrigen.SelectedValue.ToString()));
+                FieldCollection campos = lista.Fields;
+                ListItemCollection elementos = lista.GetItems(new CamlQuery());
+                contextConect.Load(lista, l => l.RootFolder.ServerRelativeUrl);
+                contextConect.Load(campos);
+                contextConect.Load(elementos);
+                contextConect.ExecuteQuery();
+                DataTable dt = DevolverListInformation(elementos, campos);
+                string urlLista = lista.RootFolder.ServerRelativeUrl;
+                if (chboxOpcion1Documentos.Checked)
+                {
+                    DescargarDocumentos(dt, urlLista);
+                }
+                else if (chboxOpcion2Formularios.Checked)
+                {
+                    // Las bibliotecas tienen la columna "Name"; las demás listas se muestran con el navegador.
+                    if (dt.Columns.Contains("Name"))
+                    {
+                        DescargarFormulariosDoc(dt, urlLista);
+                    }
+                    else
+                    {
+                        DescargarFormularios(dt, urlLista);
+                    }
+                }
+                else if (chboxOpcion3Informacion.Checked)
+                {
+                    DescargarInformacion(dt, urlLista);
+                }
+                grpBoxDescargar.Visible = false;
+                DesbloquearOpcionesDescarga();
+                CloseProgress();
+            }
         }
         /// <summary>
         /// Obtener los campos correspondientes a la lista de SharePoint
@@ -312,12 +346,10 @@ namespace AppShareDownloadListItem
                             else if (val == "Microsoft.SharePoint.Client.FieldLookupValue[]")
                             {
                                 string fieldUserValue = string.Empty;
-                                // Multi-lookup values are cast as FieldUserValue[]. When the cast
-                                // yields null, "-" is written, so the cell is never left empty.
-                                var fieldUser = item[field.InternalName] as FieldUserValue[];
+                                var fieldUser = item[field.InternalName] as FieldLookupValue[];
                                 if (fieldUser != null)
                                 {
-                                    foreach (FieldUserValue value in fieldUser)
+                                    foreach (FieldLookupValue value in fieldUser)
                                     {
                                         fieldUserValue = fieldUserValue + value.LookupValue.ToString() + "#;";
                                     }
@@ -631,7 +663,7 @@ namespace AppShareDownloadListItem
                 Thread.Sleep(5);
                 Application.DoEvents();
                 //ruta donde exporto los archivos
-
+                lblRutaArchivos.Text = RutaContenedorExportacion + RutaCarpeta_Documentos;
                 lblRutaArchivos.Visible = true;
                 lblTituloBiblioteca.Visible = true;
             }
@@ -831,6 +863,7 @@ namespace AppShareDownloadListItem
             if (iA > 0)
             {
                 //ruta donde exporto los archivos
+                lblRutaArchivos.Text = RutaContenedorExportacion + RutaCarpeta_Html;
                 lblRutaArchivos.Visible = true;
                 lblTituloBiblioteca.Visible = true;
 
@@ -897,7 +930,7 @@ namespace AppShareDownloadListItem
                     bool plantillaFormulario = false;
                     var uri = new Uri(this.txturlSiteSearch.Text);
                     string[] urlSite = txturlSiteSearch.Text.Split(new string[] { "/" }, StringSplitOptions.None);
-                    var siteResultadoPath = uri.AbsoluteUri;
+                    var siteResultadoPath = urlSite[0] + urlSite[1] + "//" + urlSite[2];
                     string ructaplantillaDocumento = string.Empty;
                     string typeTemplateContentList = string.Empty;
                     if (listDownload.BaseTemplate == 115)

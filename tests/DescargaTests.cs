@@ -1,0 +1,115 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ClosedXML.Excel;
+using Xunit;
+using static AppShareDownloadListItem.Tests.Usuario;
+using Formulario = AppShareDownloadListItem.AppShareDownloadListItem;
+
+namespace AppShareDownloadListItem.Tests
+{
+    [Collection("SharePoint")]
+    public class DescargaTests
+    {
+        private static readonly string Demo = Path.Combine(ServidorSharePoint.Carpeta, "sites", "demo");
+        private readonly ServidorSharePoint servidor;
+
+        public DescargaTests(ServidorSharePoint servidor)
+        {
+            this.servidor = servidor;
+        }
+
+        [Fact]
+        public void Documentos_GuardaLosArchivosDeLaBibliotecaComoLosSirveElSitio()
+        {
+            using (Formulario form = Conectar(servidor.UrlSitio))
+            {
+                string carpeta = Path.Combine(Descargar(form, "Documentos", "chboxOpcion1Documentos"), "Documentos");
+                foreach (string archivo in new[] { "informe.txt", "presupuesto.csv" })
+                {
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(Demo, "Documentos", archivo)), File.ReadAllBytes(Path.Combine(carpeta, archivo)));
+                }
+                Assert.Equal("Se han descargado 2 archivos correctamente", Control<TextBox>(form, "lblErrorApp").Text);
+                var enlace = Control<LinkLabel>(form, "lblRutaArchivos");
+                Assert.True(enlace.Visible);
+                Assert.Equal(carpeta, enlace.Text.Replace('\\', '/'));
+            }
+        }
+
+        [Fact]
+        public void Documentos_ImagenesPorWebClientYFormulariosComoXml()
+        {
+            using (Formulario form = Conectar(servidor.UrlSitio))
+            {
+                string carpeta = Path.Combine(Descargar(form, "Imagenes", "chboxOpcion1Documentos"), "Documentos");
+                Assert.Equal(File.ReadAllBytes(Path.Combine(Demo, "Imagenes", "logo.png")), File.ReadAllBytes(Path.Combine(carpeta, "logo.png")));
+                Descargar(form, "Solicitudes", "chboxOpcion1Documentos");
+                Assert.Equal(XDocument.Load(Path.Combine(Demo, "Solicitudes", "solicitud2.xml")).ToString(), File.ReadAllText(Path.Combine(carpeta, "solicitud2.xml")));
+            }
+        }
+
+        [Fact]
+        public void Formularios_Biblioteca_GuardaElFormularioDeCadaElementoConSusValores()
+        {
+            using (Formulario form = Conectar(servidor.UrlSitio))
+            {
+                string carpeta = Path.Combine(Descargar(form, "Documentos", "chboxOpcion2Formularios"), "Formularios");
+                string pagina = File.ReadAllText(Path.Combine(carpeta, "1.html"));
+                Assert.Contains("<tr><td>Modificado por</td>", pagina);
+                Assert.Contains("innerText='informe.txt'", pagina);
+                Assert.Contains("innerText='Ana Pérez'", pagina);
+                Assert.Contains("innerText='Luis Gómez'", File.ReadAllText(Path.Combine(carpeta, "2.html")));
+            }
+        }
+
+        [Fact]
+        public void Formularios_BibliotecaDeFormularios_AplicaLasVistasDeLaPlantilla()
+        {
+            using (Formulario form = Conectar(servidor.UrlSitio))
+            {
+                string carpeta = Path.Combine(Descargar(form, "Solicitudes", "chboxOpcion2Formularios"), "Formularios");
+                string pagina = File.ReadAllText(Path.Combine(carpeta, "solicitud1", "solicitud1view1.html"));
+                Assert.Contains("<td>Solicitante</td><td>Ana Perez</td>", pagina);
+                Assert.Contains("<td>Motivo</td><td>Curso de formacion</td>", File.ReadAllText(Path.Combine(carpeta, "solicitud2", "solicitud2view1.html")));
+            }
+        }
+
+        [Fact]
+        public void Informacion_ExportaUnaColumnaPorCampoVisibleYUnaFilaPorElemento()
+        {
+            using (Formulario form = Conectar(servidor.UrlSitio))
+            {
+                string libro = Path.Combine(Descargar(form, "Tareas", "chboxOpcion3Informacion"), "Excel", "Tareas.xlsx");
+                using (var excel = new XLWorkbook(libro))
+                {
+                    IXLWorksheet hoja = excel.Worksheet("Tareas");
+                    Assert.Equal(new[] { "ID", "Title", "Responsable", "Participantes", "Proyecto", "Relacionados", "Enlace", "Etiquetas", "Categoria", "Body", "Observaciones" },
+                        hoja.Row(1).CellsUsed().Select(celda => celda.GetString()));
+                    Assert.Equal(new[] { "1", "Preparar presupuesto", "Ana Pérez", "Ana Pérez#;Luis Gómez#;", "Sede central", "Informe anual#;Presupuesto 2024#;", "http://intranet/presupuesto", "Urgente#;Finanzas#;", "Contabilidad#;", "Revisar el presupuesto con finanzas", "N/A" },
+                        hoja.Row(2).Cells(1, 11).Select(celda => celda.GetString()));
+                    Assert.Equal("N/A", hoja.Cell(3, 11).GetString());
+                    Assert.Equal(3, hoja.LastRowUsed().RowNumber());
+                }
+            }
+        }
+
+        [Fact]
+        public void Descargar_ConElServidorDetenido_InformaYDejaCorregirElInicioDeSesion()
+        {
+            Formulario form;
+            using (var detenido = new ServidorSharePoint())
+            {
+                form = Conectar(detenido.UrlSitio);
+            }
+            using (form)
+            {
+                Descargar(form, "Documentos", "chboxOpcion1Documentos");
+                Assert.Contains("vuelva a conectarse dando clic en Conect", Control<TextBox>(form, "lblErrorApp").Text);
+                Assert.True(Control<LinkLabel>(form, "lblRutaErrores").Visible);
+                Assert.True(Control<TextBox>(form, "txturlSiteSearch").Enabled && Control<TextBox>(form, "txtUserSiteSearch").Enabled && Control<TextBox>(form, "txtPasswordSiteSearch").Enabled);
+                Assert.Contains("Error al cargar contento de Sharepoint", Registro());
+            }
+        }
+    }
+}
