@@ -1949,11 +1949,24 @@ namespace AppShareDownloadListItem
             this.ComponentContentInfopath = null;
 
             formStream.Seek(0, SeekOrigin.Begin);
-            
-            // The cab is not read from formStream, so ComponentContentInfopath stays null and the
-            // method returns false.
-            CabInfo cab = new CabInfo("yourpath.cab");
-            
+
+            // The form template is a cabinet: it is written to a folder of its own and unpacked there.
+            string rutaCab = Path.Combine(Path.GetTempPath(), cabFolder + Guid.NewGuid().ToString("N"));
+            VerificarCarpetaExistente(rutaCab);
+            string rutaArchivoCab = Path.Combine(rutaCab, "plantilla.cab");
+            using (Stream cabFile = System.IO.File.Create(rutaArchivoCab))
+            {
+                CopyStream(formStream, cabFile);
+            }
+            CabInfo cab = new CabInfo(rutaArchivoCab);
+            cab.Unpack(rutaCab);
+            string rutaComponente = Path.Combine(rutaCab, componentFilename);
+            if (System.IO.File.Exists(rutaComponente))
+            {
+                OnAfterCopyFile(componentFilename, System.IO.File.ReadAllBytes(rutaComponente));
+            }
+            Directory.Delete(rutaCab, true);
+
             return (this.ComponentContentInfopath != null);
         }
 
