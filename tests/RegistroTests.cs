@@ -12,18 +12,22 @@ namespace AppShareDownloadListItem.Tests
         [Fact]
         public void ReportarErrores_AgregaCadaErrorAlRegistroDelDia()
         {
-            string primero = "Primer error " + Guid.NewGuid();
-            string segundo = "Segundo error " + Guid.NewGuid();
-            Formulario.ReportarErrores(primero, "Error de prueba");
-            Formulario.ReportarErrores(segundo, "Error de prueba");
-            string registro = Registro();
-            Assert.True(registro.IndexOf(primero) >= 0 && registro.IndexOf(primero) < registro.IndexOf(segundo));
+            // The form's Load makes the log folder, as when the program starts.
+            using (Abrir())
+            {
+                string primero = "Primer error " + Guid.NewGuid();
+                string segundo = "Segundo error " + Guid.NewGuid();
+                Formulario.ReportarErrores(primero, "Error de prueba");
+                Formulario.ReportarErrores(segundo, "Error de prueba");
+                string registro = Registro();
+                Assert.True(registro.IndexOf(primero) >= 0 && registro.IndexOf(primero) < registro.IndexOf(segundo));
+            }
         }
 
         [Fact]
         public void ConvertListToDataTable_NumeraTitulosRepetidosYDescartaFilasConCeldasDeMas()
         {
-            using (var form = new Formulario())
+            using (Formulario form = Abrir())
             {
                 DataTable tabla = form.ConvertListToDataTable(new[] { "ID", "Title", "Title" }, new[] { "1µaµb" });
                 Assert.Equal(new[] { "ID", "Title", "2Title" }, tabla.Columns.Cast<DataColumn>().Select(columna => columna.ColumnName));
