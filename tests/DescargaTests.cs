@@ -1,5 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ClosedXML.Excel;
@@ -109,6 +112,40 @@ namespace AppShareDownloadListItem.Tests
                 Assert.True(Control<LinkLabel>(form, "lblRutaErrores").Visible);
                 Assert.True(Control<TextBox>(form, "txturlSiteSearch").Enabled && Control<TextBox>(form, "txtUserSiteSearch").Enabled && Control<TextBox>(form, "txtPasswordSiteSearch").Enabled);
                 Assert.Contains("Error al cargar contento de Sharepoint", Registro());
+            }
+        }
+
+        [Fact]
+        public void LosEnlacesAbrenLasCarpetasDeArchivosYDeRegistros()
+        {
+            // An explorer.exe on PATH that notes each folder it is asked to open.
+            string explorador = Path.Combine(Path.GetTempPath(), "explorador" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(explorador);
+            string abiertas = Path.Combine(explorador, "abiertas.txt");
+            File.WriteAllText(Path.Combine(explorador, "explorer.exe"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> \"" + abiertas + "\"\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(explorador, "explorer.exe") + "\"").WaitForExit();
+            string rutaSistema = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", explorador + ":" + rutaSistema);
+            try
+            {
+                using (Formulario form = Conectar(servidor.UrlSitio))
+                {
+                    string excel = Path.Combine(Descargar(form, "Tareas", "chboxOpcion3Informacion"), "Excel");
+                    AbrirEnlace(Control<LinkLabel>(form, "lblRutaArchivos"));
+                    AbrirEnlace(Control<LinkLabel>(form, "lblRutaErrores"));
+                    for (int espera = 0; espera < 50 && (!File.Exists(abiertas) || File.ReadAllLines(abiertas).Length < 2); espera++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    string[] carpetas = File.ReadAllLines(abiertas);
+                    Assert.Equal(excel, carpetas[0].Replace('\\', '/'));
+                    Assert.Equal(Formulario.path, carpetas[1]);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", rutaSistema);
+                Directory.Delete(explorador, true);
             }
         }
     }
