@@ -1476,7 +1476,8 @@ namespace AppShareDownloadListItem
                 string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { "\\" }, StringSplitOptions.None)[0];
                 string pass = txtPasswordSiteSearch.Text.Trim();
                 NetworkCredential credentials = new NetworkCredential(user, pass, domain);
-                using (var clientContext = new ClientContext(url))
+                // The context is handed to the caller, which runs its queries on it, so it is not disposed here.
+                var clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
                     clientContext.Credentials = credentials;
@@ -1528,7 +1529,8 @@ namespace AppShareDownloadListItem
                 string domain = txtUserSiteSearch.Text.Trim().Split(new string[] { "\\" }, StringSplitOptions.None)[0];
                 string pass = txtPasswordSiteSearch.Text.Trim();
                 NetworkCredential credentials = new NetworkCredential(user, pass, domain);
-                using (var clientContext = new ClientContext(url))
+                // The context is handed to the caller, which runs its queries on it, so it is not disposed here.
+                var clientContext = new ClientContext(url);
                 {
                     clientContext.AuthenticationMode = ClientAuthenticationMode.Default;
                     clientContext.Credentials = credentials;
