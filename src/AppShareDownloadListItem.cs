@@ -499,8 +499,8 @@ namespace AppShareDownloadListItem
                     using (var wb = new WebClient())
                     {
                         wb.Credentials = CredentialCache.DefaultCredentials;
-                        wb.Credentials = contextConect.Credentials;
                         wb.UseDefaultCredentials = true;
+                        wb.Credentials = contextConect.Credentials;
                         foreach (DataRow adjunto in dt.Rows)
                         {
                             columnLocationContemt = adjunto[columnNameLink].ToString();
@@ -950,8 +950,8 @@ namespace AppShareDownloadListItem
                     using (var wb = new WebClient())
                     {
                         wb.Credentials = CredentialCache.DefaultCredentials;
-                        wb.Credentials = contextConect.Credentials;
                         wb.UseDefaultCredentials = true;
+                        wb.Credentials = contextConect.Credentials;
                         foreach (DataRow adjunto in dt.Rows)
                         {
                             nombreFormulario = adjunto["Name"].ToString();

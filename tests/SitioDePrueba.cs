@@ -15,18 +15,23 @@ using Formulario = AppShareDownloadListItem.AppShareDownloadListItem;
 namespace AppShareDownloadListItem.Tests
 {
     /// <summary>
-    /// The sample site of stubs/sharepoint, served on 127.0.0.1 by the stand-in server (Python's
-    /// http.server) on a free port, as the README starts it.
+    /// The sample site of stubs/sharepoint (or a copy), served on 127.0.0.1 on a free port by
+    /// servidor_con_clave.py: Python's http.server, as the README starts it, with the password
+    /// check that a SharePoint site makes.
     /// </summary>
     public sealed class ServidorSharePoint : IDisposable
     {
         public static readonly string Carpeta = Path.Combine(Raiz(), "stubs", "sharepoint");
         private readonly Process servidor;
 
-        public ServidorSharePoint()
+        public ServidorSharePoint() : this(Carpeta)
+        {
+        }
+
+        internal ServidorSharePoint(string carpeta)
         {
             Puerto = PuertoLibre();
-            servidor = Process.Start(new ProcessStartInfo("python3", "-m http.server " + Puerto + " --bind 127.0.0.1 --directory \"" + Carpeta + "\"")
+            servidor = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Raiz(), "tests", "servidor_con_clave.py") + "\" " + Puerto + " \"" + carpeta + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardError = true
