@@ -962,7 +962,7 @@ namespace AppShareDownloadListItem
                             // For non-form lists the display form is fetched with ?ID= added
                             // through QueryString. For form libraries the FormServer path is built
                             // but the content is rendered locally from XSL.
-                            urlAsiteDownload = !plantillaFormulario ? siteResultadoPath + listDownload.DefaultDisplayFormUrl : siteResultadoPath + "_layouts/15/FormServer.aspx";
+                            urlAsiteDownload = !plantillaFormulario ? siteResultadoPath + listDownload.DefaultDisplayFormUrl : siteResultadoPath + "/_layouts/15/FormServer.aspx";
                             var nameFile = Path.GetFileName(nombreFormulario.ToString());
                             string[] jsonColumnas = jsonColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
                             jsonSiteListItem = string.Empty;
@@ -1163,9 +1163,16 @@ namespace AppShareDownloadListItem
                                 Thread.Sleep(40);
                                 Application.DoEvents();
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                lblRutaErrores.Text = rutaErrores;
+                                MostrarBotonError();
+                                DesbloquearBotonesLogueo();
                                 Errores = true;
+                                ReportarErrores("Error al descargar el archivo (" + urlAsiteDownload + "): " + ex.Message, "Error al descargar archivo");
+                                System.Windows.Forms.Cursor.Current = Cursors.Default;
+                                // The item is not counted and no page is written for it.
+                                continue;
                             }
 
                             try

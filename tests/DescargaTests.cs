@@ -63,6 +63,12 @@ namespace AppShareDownloadListItem.Tests
                 Assert.Contains("innerText='informe.txt'", pagina);
                 Assert.Contains("innerText='Ana Pérez'", pagina);
                 Assert.Contains("innerText='Luis Gómez'", File.ReadAllText(Path.Combine(carpeta, "2.html")));
+                // The site lacks the display form of Imagenes: the error is logged and the item is
+                // neither saved nor counted.
+                carpeta = Path.Combine(Descargar(form, "Imagenes", "chboxOpcion2Formularios"), "Formularios");
+                Assert.False(File.Exists(Path.Combine(carpeta, "1.html")));
+                Assert.Equal("No tiene archivos  para descargar", Control<TextBox>(form, "lblErrorApp").Text);
+                Assert.Contains(servidor.UrlSitio + "/Imagenes/Forms/DispForm.aspx", Registro());
             }
         }
 
