@@ -1269,11 +1269,14 @@ namespace AppShareDownloadListItem
                 {
                     VerificarCarpetaExistente(RutaContenedorExportacion);
                     var pos = cbListOrigen.Text;
-                    // The list title shown in the combo box is used as both the sheet name and the
-                    // file name, so it must be valid for both.
-                    wb.Worksheets.Add(dt, pos);
-                    wb.SaveAs(RutaContenedorExportacion + "\\" + pos + ".xlsx");
-                    mensaje = mensaje + "\nArchivo (" + pos + ".xlsx) creado correctamente.Se encuentra en la siguiente ruta :";
+                    // The list title shown in the combo box names the sheet and the file. A sheet name
+                    // holds at most 31 characters and none of : \ / ? * [ ], and a file name none of the
+                    // characters that the system forbids in it, so those are dropped.
+                    string hoja = Regex.Replace(pos, @"[:\\/?*\[\]]", "");
+                    string archivo = string.Concat(pos.Split(Path.GetInvalidFileNameChars()));
+                    wb.Worksheets.Add(dt, hoja.Length > 31 ? hoja.Substring(0, 31) : hoja);
+                    wb.SaveAs(RutaContenedorExportacion + "\\" + archivo + ".xlsx");
+                    mensaje = mensaje + "\nArchivo (" + archivo + ".xlsx) creado correctamente.Se encuentra en la siguiente ruta :";
                     lblRutaArchivos.Text = RutaContenedorExportacion;
                     lblRutaArchivos.Visible = true;
                     lblErrorApp.ForeColor = Color.Green;

@@ -101,6 +101,22 @@ namespace AppShareDownloadListItem.Tests
                     Assert.Equal(3, hoja.LastRowUsed().RowNumber());
                 }
             }
+            // A title too long for a sheet name, with characters that a sheet name or a file name
+            // cannot hold, served from a copy of the site.
+            string titulo = "Tareas [finanzas] del presupuesto 2024/2025";
+            string copia = Path.Combine(Path.GetTempPath(), "sitio" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(copia, "sites", "demo"));
+            File.WriteAllText(Path.Combine(copia, "sites", "demo", "site.json"), File.ReadAllText(Path.Combine(Demo, "site.json")).Replace("\"Tareas\"", "\"" + titulo + "\""));
+            using (var servidorCopia = new ServidorSharePoint(copia))
+            using (Formulario form = Conectar(servidorCopia.UrlSitio))
+            {
+                string libro = Path.Combine(Descargar(form, titulo, "chboxOpcion3Informacion"), "Excel", "Tareas [finanzas] del presupuesto 20242025.xlsx");
+                using (var excel = new XLWorkbook(libro))
+                {
+                    Assert.Equal("Tareas finanzas del presupuesto", excel.Worksheet(1).Name);
+                }
+            }
+            Directory.Delete(copia, true);
         }
 
         [Fact]
