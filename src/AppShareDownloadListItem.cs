@@ -768,6 +768,8 @@ namespace AppShareDownloadListItem
                             jsonSiteListItem = jsonSiteListItem + "document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]')!==null ? document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]').innerText='" + CodificarCadenaJs(wbContenido.Replace("&#160;", "").Replace("•", "").Replace("'", "´")) + "':'';";
                         }
 
+                        // Only a reply gets the related-message block; every other row starts without it.
+                        htmlReference = string.Empty;
                         if (isInfoPath)
                         {
                             string userRow = string.Empty;
