@@ -548,6 +548,7 @@ namespace AppShareDownloadListItem
                                                 var urlArchivolocal = listItem["FileRef"].ToString();
                                                 FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocal.ToString());
                                                 XDocument doc = new XDocument();
+                                                using (fileInfo.Stream)
                                                 using (MemoryStream dataStream = new MemoryStream())
                                                 {
                                                     byte[] buffer = new byte[65536];
@@ -594,6 +595,7 @@ namespace AppShareDownloadListItem
                                                     Application.DoEvents();
                                                 }
                                                 Thread.Sleep(2);
+                                                simulateBrowser.Dispose();
                                             }
                                             else if (listDownload.BaseTemplate == 101)
                                             {
@@ -631,11 +633,11 @@ namespace AppShareDownloadListItem
                                         ReportarErrores("Error al descargar el archivo (" + urlAsiteDownload + "): " + ex.Message, "Error al descargar archivo");
                                         System.Windows.Forms.Cursor.Current = Cursors.Default;
                                         Errores = true;
+                                        continue;
                                     }
 
-                                    // Counts only rows that reached a download attempt, including
-                                    // ones that failed, so the final message can overstate
-                                    // successes.
+                                    // Counts the rows whose download did not fail; a file that
+                                    // already exists is counted too.
                                     iA++;
                                 }
                             }
@@ -840,12 +842,16 @@ namespace AppShareDownloadListItem
                                 Application.DoEvents();
                             }
                             Thread.Sleep(2);
+                            simulateBrowser.Dispose();
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-
+                            lblRutaErrores.Text = rutaErrores;
+                            MostrarBotonError();
                             DesbloquearBotonesLogueo();
                             Errores = true;
+                            ReportarErrores("Error al descargar el archivo (" + urlAsiteDownload + "): " + ex.Message, "Error al descargar archivo");
+                            continue;
                         }
                         iA++;
                     }
@@ -1073,6 +1079,7 @@ namespace AppShareDownloadListItem
                                     FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocalInfoPath.ToString());
                                     XDocument doc = new XDocument();
                                     string rutaBody = rutaDocument + "\\" + nameFile;
+                                    using (fileInfo.Stream)
                                     using (MemoryStream dataStream = new MemoryStream())
                                     {
                                         byte[] buffer = new byte[65536];
@@ -1436,9 +1443,9 @@ namespace AppShareDownloadListItem
         {
             try
             {
-                // Day, month and year are joined without padding, e.g. day 3 and month 11 give
-                // "311" followed by the year. All entries from one day go to one file.
-                string fechaInforme = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
+                // Day and month take two digits each, e.g. day 3 and month 11 give "0311" followed by
+                // the year, so no two days share a name. All entries from one day go to one file.
+                string fechaInforme = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00") + DateTime.Now.Year.ToString();
                 string t = string.Empty;
                 errorInforme = " Revisar el informe de errores en la siguiente ruta " + path + "\\log" + fechaInforme + ".txt";
                 string checkPath = path;
@@ -1460,7 +1467,7 @@ namespace AppShareDownloadListItem
             }
             catch (Exception ex)
             {
-                string fechaInforme = DateTime.Now.Day.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Year.ToString();
+                string fechaInforme = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00") + DateTime.Now.Year.ToString();
                 string t = string.Empty;
                 string checkPath = path;
                 rutaErrores = path;

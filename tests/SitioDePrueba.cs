@@ -139,7 +139,7 @@ namespace AppShareDownloadListItem.Tests
         /// <summary>The text that the form's error log holds now.</summary>
         public static string Registro()
         {
-            string archivo = Formulario.path + "\\log" + DateTime.Now.Day + DateTime.Now.Month + DateTime.Now.Year + ".txt";
+            string archivo = Formulario.path + "\\log" + DateTime.Now.ToString("ddMMyyyy") + ".txt";
             return File.Exists(archivo) ? File.ReadAllText(archivo) : string.Empty;
         }
     }
