@@ -55,8 +55,8 @@ namespace AppShareDownloadListItem
         public ClientContext contextConect = null;
         public string URLSiteDisplayForm = string.Empty;
         public string idItemsSite = string.Empty;
-        public string jsonSiteListItem = string.Empty;
-        public string jsonColumnsListItem = string.Empty;
+        public string scriptValoresItem = string.Empty;
+        public string nombresInternosColumnas = string.Empty;
         public string htmlReference = string.Empty;
         public int conexionSitio = 0;
         public bool conexionRed = true;
@@ -76,9 +76,9 @@ namespace AppShareDownloadListItem
             VerificarCarpetaExistente(path);
             //Leyendo las unidades de disco.
 
-            var Drivers = DriveInfo.GetDrives().Where(Drive => Drive.DriveType != DriveType.CDRom);
+            var unidades = DriveInfo.GetDrives().Where(unidad => unidad.DriveType != DriveType.CDRom);
             //Asignar la fuente de datos
-            cboxUnidad.DataSource = Drivers.ToList(); ;
+            cboxUnidad.DataSource = unidades.ToList(); ;
             //Inicializar mensaje de error.
             lblSiteSearchError.Text = "";
             lblSiteSearchError.Visible = false;
@@ -337,58 +337,58 @@ namespace AppShareDownloadListItem
                             }
                             else if (val == "Microsoft.SharePoint.Client.FieldUrlValue")
                             {
-                                var fieldUser = item[field.InternalName] as FieldUrlValue;
+                                var fieldUrl = item[field.InternalName] as FieldUrlValue;
 
-                                var fieldUserValue = fieldUser.Url.ToString();
-                                row = row + fieldUserValue + "µ";
+                                var fieldUrlValue = fieldUrl.Url.ToString();
+                                row = row + fieldUrlValue + "µ";
 
                             }
                             else if (val == "Microsoft.SharePoint.Client.FieldLookupValue[]")
                             {
-                                string fieldUserValue = string.Empty;
-                                var fieldUser = item[field.InternalName] as FieldLookupValue[];
-                                if (fieldUser != null)
+                                string fieldLookupValue = string.Empty;
+                                var fieldLookup = item[field.InternalName] as FieldLookupValue[];
+                                if (fieldLookup != null)
                                 {
-                                    foreach (FieldLookupValue value in fieldUser)
+                                    foreach (FieldLookupValue value in fieldLookup)
                                     {
-                                        fieldUserValue = fieldUserValue + value.LookupValue.ToString() + "#;";
+                                        fieldLookupValue = fieldLookupValue + value.LookupValue.ToString() + "#;";
                                     }
                                 }
                                 else
                                 {
-                                    fieldUserValue = "-";
+                                    fieldLookupValue = "-";
                                 }
-                                row = row + fieldUserValue + "µ";
+                                row = row + fieldLookupValue + "µ";
                             }
                             else if (val == "Microsoft.SharePoint.Client.FieldLookupValue")
                             {
-                                var fieldUser = item[field.InternalName] as FieldLookupValue;
+                                var fieldLookup = item[field.InternalName] as FieldLookupValue;
 
-                                var fieldUserValue = fieldUser.LookupValue.ToString();
-                                row = row + fieldUserValue + "µ";
+                                var fieldLookupValue = fieldLookup.LookupValue.ToString();
+                                row = row + fieldLookupValue + "µ";
 
                             }
                             else if (val == "System.String[]")
                             {
-                                string fieldUserValue = string.Empty;
-                                var fieldUser = item[field.InternalName] as string[];
-                                foreach (string value in fieldUser)
+                                string fieldChoiceValue = string.Empty;
+                                var fieldChoice = item[field.InternalName] as string[];
+                                foreach (string value in fieldChoice)
                                 {
-                                    fieldUserValue = fieldUserValue + value.ToString() + "#;";
+                                    fieldChoiceValue = fieldChoiceValue + value.ToString() + "#;";
                                 }
-                                row = row + fieldUserValue + "µ";
+                                row = row + fieldChoiceValue + "µ";
                             }
                             else if (val == "System.Collections.Generic.Dictionary`2[System.String,System.Object]")
                             {
-                                var fieldUser = item[field.InternalName] as Dictionary<string, object>;
-                                string fieldUserValue = string.Empty;
+                                var fieldTaxonomy = item[field.InternalName] as Dictionary<string, object>;
+                                string fieldTaxonomyValue = string.Empty;
                                 // For dictionary values only the "Label" entry is kept. Several
                                 // values are joined with "#;" like the other multi-value fields.
-                                foreach (KeyValuePair<string, object> x in fieldUser.Where(x => x.Key == "Label"))
+                                foreach (KeyValuePair<string, object> x in fieldTaxonomy.Where(x => x.Key == "Label"))
                                 {
-                                    fieldUserValue = fieldUserValue + x.Value.ToString() + "#;";
+                                    fieldTaxonomyValue = fieldTaxonomyValue + x.Value.ToString() + "#;";
                                 }
-                                row = row + fieldUserValue + "µ";
+                                row = row + fieldTaxonomyValue + "µ";
                             }
                             else
                             {
@@ -410,7 +410,7 @@ namespace AppShareDownloadListItem
 
             }
             #region obtener las columnas de la lista
-            jsonColumnsListItem = string.Empty;
+            nombresInternosColumnas = string.Empty;
             foreach (Field field in fields)
             {
                 if (!field.Hidden)
@@ -420,13 +420,13 @@ namespace AppShareDownloadListItem
                         var refName = field.Title;
                         title = title + refName + "µ";
                         titulosSite = titulosSite + field.InternalName + "µ";
-                        jsonColumnsListItem = jsonColumnsListItem + field.InternalName + "µ";
+                        nombresInternosColumnas = nombresInternosColumnas + field.InternalName + "µ";
                     }
                 }
             }
             // Drops the trailing "µ" so splitting the internal names lines up with the column
             // titles.
-            jsonColumnsListItem = jsonColumnsListItem.Remove(jsonColumnsListItem.Length - 1, 1);
+            nombresInternosColumnas = nombresInternosColumnas.Remove(nombresInternosColumnas.Length - 1, 1);
             #endregion
             string titlesCol = title.Remove(title.Length - 1, 1);
             titles = new string[] { };
@@ -446,7 +446,7 @@ namespace AppShareDownloadListItem
             string columnLocationContemt = string.Empty;
             string localPath = string.Empty;
             string mensaje = string.Empty;
-            int iA = 0;
+            int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
             string columnNameLink = "Name";
@@ -528,8 +528,8 @@ namespace AppShareDownloadListItem
                                     contextConect.Load(listItem);
                                     contextConect.Load(listItem.File);
                                     contextConect.ExecuteQuery();
-                                    var localUrl = txturlSiteSearch.Text.Split(new string[] { "/" }, StringSplitOptions.None);
-                                    var siteResult = localUrl[0] + localUrl[1] + "//" + localUrl[2];
+                                    var urlSite = txturlSiteSearch.Text.Split(new string[] { "/" }, StringSplitOptions.None);
+                                    var siteResult = urlSite[0] + urlSite[1] + "//" + urlSite[2];
                                     urlAsiteDownload = siteResult + listItem.File.ServerRelativeUrl;
 
                                     try
@@ -573,8 +573,8 @@ namespace AppShareDownloadListItem
                                                 // header because WebBrowser does not use the
                                                 // NetworkCredential of the CSOM context.
                                                 byte[] authBytes = System.Text.Encoding.UTF8.GetBytes((this.txtUserSiteSearch.Text + ":" + this.txtPasswordSiteSearch.Text));
-                                                string headerNtlm = "Authorization: Basic " + Convert.ToBase64String(authBytes) + "\r\n" + "User-Agent: Mozilla/5.0 Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 6.3; WOW64; Trident/7.0; .NET4.0E; .NET4.0C; InfoPath.3; .NET CLR 3.5.30729; .NET CLR 2.0.50727; .NET CLR 3.0.30729)\r\nAccept:*/*\r\nX-FRAME-OPTIONS:SAMEORIGIN\r\nContent-Type: text/html; charset=ISO-8859-1\r\nAccept-Language:es-419,es;q=0.9\r\nConnection:keep-alive\r\nX-Requested-With:XMLHttpRequest\r\nX-SharePointHealthScore: 1\r\nVary: Accept-Encoding\r\nX-Powered-By: ASP.NET\r\nX-MS-InvokeApp: 1; RequireReadOnly\r\n";
-                                                simulateBrowser.Navigate(urlAsiteDownload, "", null, headerNtlm);
+                                                string additionalHeaders = "Authorization: Basic " + Convert.ToBase64String(authBytes) + "\r\n" + "User-Agent: Mozilla/5.0 Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 6.3; WOW64; Trident/7.0; .NET4.0E; .NET4.0C; InfoPath.3; .NET CLR 3.5.30729; .NET CLR 2.0.50727; .NET CLR 3.0.30729)\r\nAccept:*/*\r\nX-FRAME-OPTIONS:SAMEORIGIN\r\nContent-Type: text/html; charset=ISO-8859-1\r\nAccept-Language:es-419,es;q=0.9\r\nConnection:keep-alive\r\nX-Requested-With:XMLHttpRequest\r\nX-SharePointHealthScore: 1\r\nVary: Accept-Encoding\r\nX-Powered-By: ASP.NET\r\nX-MS-InvokeApp: 1; RequireReadOnly\r\n";
+                                                simulateBrowser.Navigate(urlAsiteDownload, "", null, additionalHeaders);
                                                 simulateBrowser.AllowWebBrowserDrop = true;
                                                 simulateBrowser.ScriptErrorsSuppressed = true;
                                                 simulateBrowser.IsWebBrowserContextMenuEnabled = false;
@@ -638,7 +638,7 @@ namespace AppShareDownloadListItem
 
                                     // Counts the rows whose download did not fail; a file that
                                     // already exists is counted too.
-                                    iA++;
+                                    archivosDescargados++;
                                 }
                             }
                         }
@@ -657,11 +657,11 @@ namespace AppShareDownloadListItem
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
 
-            if (iA > 0)
+            if (archivosDescargados > 0)
             {
-                respuesta = iA == 1 ? "archivo" : "archivos";
+                respuesta = archivosDescargados == 1 ? "archivo" : "archivos";
                 lblErrorApp.ForeColor = Color.Green;
-                lblErrorApp.Text = "Se han descargado " + iA + " " + respuesta + " correctamente";
+                lblErrorApp.Text = "Se han descargado " + archivosDescargados + " " + respuesta + " correctamente";
                 Thread.Sleep(5);
                 Application.DoEvents();
                 //ruta donde exporto los archivos
@@ -684,7 +684,7 @@ namespace AppShareDownloadListItem
             string columnLocationContemt = string.Empty;
             string localPath = string.Empty;
             string mensaje = string.Empty;
-            int iA = 0;
+            int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
             string columnNameLink = "Name";
@@ -730,12 +730,12 @@ namespace AppShareDownloadListItem
                     contextConect.Load(listDownload, l => l.BaseTemplate);
                     contextConect.Load(contextConect.Site, s => s.Url);
                     contextConect.ExecuteQuery();
-                    bool isInfoPath = false;
+                    bool esForoDeDiscusion = false;
                     // Lists with BaseTemplate 108 (discussion board) get the related-message block
                     // added to each rendered page.
                     if (listDownload.BaseTemplate == 108)
                     {
-                        isInfoPath = true;
+                        esForoDeDiscusion = true;
                     }
 
                     #endregion
@@ -745,17 +745,17 @@ namespace AppShareDownloadListItem
                         // aqui va el container
                         VerificarCarpetaExistente(RutaContenedorExportacion + RutaCarpeta_Html);
                         var itemId = adjunto["ID"].ToString();
-                        var localUrl = txturlSiteSearch.Text.Split(new string[] { "/" }, StringSplitOptions.None);
-                        var siteResult = localUrl[0] + localUrl[1] + "//" + localUrl[2];
+                        var urlSite = txturlSiteSearch.Text.Split(new string[] { "/" }, StringSplitOptions.None);
+                        var siteResult = urlSite[0] + urlSite[1] + "//" + urlSite[2];
                         string uriItemForm = listDownload.DefaultDisplayFormUrl != null ? siteResult + listDownload.DefaultDisplayFormUrl : siteResult + listDownload.RootFolder.ServerRelativeUrl + "/DispForm.aspx";
                         urlAsiteDownload = uriItemForm + "?ID=" + itemId;
                         idItemsSite = itemId;
-                        string[] jsonColumnas = jsonColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
-                        jsonSiteListItem = string.Empty;
-                        for (int j = 0; j < jsonColumnas.Length; j++)
+                        string[] columnasInternas = nombresInternosColumnas.Split(new string[] { "µ" }, StringSplitOptions.None);
+                        scriptValoresItem = string.Empty;
+                        for (int j = 0; j < columnasInternas.Length; j++)
                         {
-                            // ItemArray[j] is read by position against jsonColumnas[j]. This
-                            // relies on the DataTable columns and jsonColumnsListItem being
+                            // ItemArray[j] is read by position against columnasInternas[j]. This
+                            // relies on the DataTable columns and nombresInternosColumnas being
                             // produced in the same field order by DevolverListInformation, which
                             // must have run first.
                             string wbContenido = adjunto.ItemArray[j].ToString();
@@ -767,12 +767,12 @@ namespace AppShareDownloadListItem
                             // Non-breaking space entities and bullets are dropped before escaping.
                             // Each statement sets innerText only when a span whose data-sp-options
                             // contains the internal name exists, otherwise it evaluates to ''.
-                            jsonSiteListItem = jsonSiteListItem + "document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]')!==null ? document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]').innerText='" + CodificarCadenaJs(wbContenido.Replace("&#160;", "").Replace("•", "").Replace("'", "´")) + "':'';";
+                            scriptValoresItem = scriptValoresItem + "document.querySelector('span[data-sp-options*=" + '"' + columnasInternas[j] + '"' + "]')!==null ? document.querySelector('span[data-sp-options*=" + '"' + columnasInternas[j] + '"' + "]').innerText='" + CodificarCadenaJs(wbContenido.Replace("&#160;", "").Replace("•", "").Replace("'", "´")) + "':'';";
                         }
 
                         // Only a reply gets the related-message block; every other row starts without it.
                         htmlReference = string.Empty;
-                        if (isInfoPath)
+                        if (esForoDeDiscusion)
                         {
                             string userRow = string.Empty;
                             string titleRow = string.Empty;
@@ -823,8 +823,8 @@ namespace AppShareDownloadListItem
                             
                             WebBrowser simulateBrowser = new WebBrowser();
                             byte[] authBytes = System.Text.Encoding.UTF8.GetBytes((this.txtUserSiteSearch.Text + ":" + this.txtPasswordSiteSearch.Text));
-                            string headerNtlm = "Authorization: Basic " + Convert.ToBase64String(authBytes) + "\r\nUser-Agent: MyUserAgent\r\n";
-                            simulateBrowser.Navigate(urlAsiteDownload, "", null, headerNtlm);
+                            string additionalHeaders = "Authorization: Basic " + Convert.ToBase64String(authBytes) + "\r\nUser-Agent: MyUserAgent\r\n";
+                            simulateBrowser.Navigate(urlAsiteDownload, "", null, additionalHeaders);
                             simulateBrowser.AllowWebBrowserDrop = true;
                             simulateBrowser.ScriptErrorsSuppressed = true;
                             simulateBrowser.IsWebBrowserContextMenuEnabled = false;
@@ -853,7 +853,7 @@ namespace AppShareDownloadListItem
                             ReportarErrores("Error al descargar el archivo (" + urlAsiteDownload + "): " + ex.Message, "Error al descargar archivo");
                             continue;
                         }
-                        iA++;
+                        archivosDescargados++;
                     }
                     #endregion
                 }
@@ -868,7 +868,7 @@ namespace AppShareDownloadListItem
                 ReportarErrores("Error al descargar el archivo (" + urlAsiteDownload + "): " + ex.Message, "Error al descargar archivo");
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
-            if (iA > 0)
+            if (archivosDescargados > 0)
             {
                 //ruta donde exporto los archivos
                 lblRutaArchivos.Text = RutaContenedorExportacion + RutaCarpeta_Html;
@@ -891,7 +891,7 @@ namespace AppShareDownloadListItem
             string columnLocationContemt = string.Empty;
             string localPath = string.Empty;
             string mensaje = string.Empty;
-            int iA = 0;
+            int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
             string columnNameLink = "Name";
@@ -972,16 +972,16 @@ namespace AppShareDownloadListItem
                             // but the content is rendered locally from XSL.
                             urlAsiteDownload = !plantillaFormulario ? siteResultadoPath + listDownload.DefaultDisplayFormUrl : siteResultadoPath + "/_layouts/15/FormServer.aspx";
                             var nameFile = Path.GetFileName(nombreFormulario.ToString());
-                            string[] jsonColumnas = jsonColumnsListItem.Split(new string[] { "µ" }, StringSplitOptions.None);
-                            jsonSiteListItem = string.Empty;
-                            for (int j = 0; j < jsonColumnas.Length; j++)
+                            string[] columnasInternas = nombresInternosColumnas.Split(new string[] { "µ" }, StringSplitOptions.None);
+                            scriptValoresItem = string.Empty;
+                            for (int j = 0; j < columnasInternas.Length; j++)
                             {
                                 string wbContenido = adjunto.ItemArray[j].ToString();
                                 if (wbContenido.Length > 0)
                                 {
                                     wbContenido = wbContenido.Trim();
                                 }
-                                jsonSiteListItem = jsonSiteListItem + "document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]')!==null ? document.querySelector('span[data-sp-options*=" + '"' + jsonColumnas[j] + '"' + "]').innerText='" + CodificarCadenaJs(wbContenido.Replace("&#160;", "").Replace("•", "").Replace("'", "´")) + "': '';";
+                                scriptValoresItem = scriptValoresItem + "document.querySelector('span[data-sp-options*=" + '"' + columnasInternas[j] + '"' + "]')!==null ? document.querySelector('span[data-sp-options*=" + '"' + columnasInternas[j] + '"' + "]').innerText='" + CodificarCadenaJs(wbContenido.Replace("&#160;", "").Replace("•", "").Replace("'", "´")) + "': '';";
                             }
 
                             try
@@ -1006,7 +1006,7 @@ namespace AppShareDownloadListItem
                                     contextConect.ExecuteQuery();
                                     //CAB OBTENER
                                     #region Cab Download
-                                    if (iA == 0)
+                                    if (archivosDescargados == 0)
                                     {
                                         string cabName = System.IO.Path.GetFileName(ructaplantillaDocumento);
                                         ClientContext contextUrlSite = GetContextOrigenBaseURL();
@@ -1162,7 +1162,7 @@ namespace AppShareDownloadListItem
                                         string cssEstilos = System.IO.File.ReadAllText(strFilePath);
                                         string strFilePath2 = "Resources\\jsDisabled.txt";
                                         string templatejs = System.IO.File.ReadAllText(strFilePath2);
-                                        res = "<style type='text/css'>" + cssEstilos + "</style>" + res + "<script type='text/javascript'>" + templatejs + jsonSiteListItem + "</script><script type='text/javascript'> document.querySelector('#idAttachmentsRow')== null? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
+                                        res = "<style type='text/css'>" + cssEstilos + "</style>" + res + "<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'> document.querySelector('#idAttachmentsRow')== null? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
 
                                         //Guardar resultado para luego mostrar en el Browser
                                         System.IO.File.WriteAllText(rutaBody.Replace(".xml", "") + xstFileName.Replace(".xsl", "") + ".html", res);
@@ -1196,7 +1196,7 @@ namespace AppShareDownloadListItem
                                     string templatejs = System.IO.File.ReadAllText(strFilePath2);
                                     // Same wrapping as the template branch. The page downloaded
                                     // with ID in the query string is written as <item id>.html.
-                                    contenidoFormularioInfopath = "<style type='text/css'>" + cssEstilos + "</style>" + contenidoFormularioInfopath + "<script type='text/javascript'>" + templatejs + jsonSiteListItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' :document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
+                                    contenidoFormularioInfopath = "<style type='text/css'>" + cssEstilos + "</style>" + contenidoFormularioInfopath + "<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' :document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
                                     System.IO.File.WriteAllText(rutaGuardaTemporal + ".html", contenidoFormularioInfopath);
                                     Thread.Sleep(12);
                                     Application.DoEvents();
@@ -1211,18 +1211,18 @@ namespace AppShareDownloadListItem
                                 ReportarErrores("Error al descargar el archivo en el disco, detalle (" + rutaGuardaTemporal + "): " + ex.Message, "Error al descargar archivo");
                                 System.Windows.Forms.Cursor.Current = Cursors.Default;
                             }
-                            iA++;
+                            archivosDescargados++;
                         }
                     }
                     #endregion
-                    if (iA != 0)
+                    if (archivosDescargados != 0)
                     {
                         lblRutaArchivos.Text = RutaContenedorExportacion + RutaCarpeta_Html;
                         lblRutaArchivos.Visible = true;
                         lblTituloBiblioteca.Visible = true;
-                        respuesta = iA == 1 ? "archivo" : "archivos";
+                        respuesta = archivosDescargados == 1 ? "archivo" : "archivos";
                         lblErrorApp.ForeColor = Color.Green;
-                        lblErrorApp.Text = "Se han descargado " + iA + " " + respuesta + " correctamente";
+                        lblErrorApp.Text = "Se han descargado " + archivosDescargados + " " + respuesta + " correctamente";
                     }
                     else
                     {
@@ -1277,12 +1277,12 @@ namespace AppShareDownloadListItem
                 using (var wb = new XLWorkbook())
                 {
                     VerificarCarpetaExistente(RutaContenedorExportacion);
-                    var pos = cbListOrigen.Text;
+                    var tituloLista = cbListOrigen.Text;
                     // The list title shown in the combo box names the sheet and the file. A sheet name
                     // holds at most 31 characters and none of : \ / ? * [ ], and a file name none of the
                     // characters that the system forbids in it, so those are dropped.
-                    string hoja = Regex.Replace(pos, @"[:\\/?*\[\]]", "");
-                    string archivo = string.Concat(pos.Split(Path.GetInvalidFileNameChars()));
+                    string hoja = Regex.Replace(tituloLista, @"[:\\/?*\[\]]", "");
+                    string archivo = string.Concat(tituloLista.Split(Path.GetInvalidFileNameChars()));
                     wb.Worksheets.Add(dt, hoja.Length > 31 ? hoja.Substring(0, 31) : hoja);
                     wb.SaveAs(RutaContenedorExportacion + "\\" + archivo + ".xlsx");
                     mensaje = mensaje + "\nArchivo (" + archivo + ".xlsx) creado correctamente.Se encuentra en la siguiente ruta :";
@@ -1339,9 +1339,9 @@ namespace AppShareDownloadListItem
 
                     // Stylesheet text from the loaded page is inlined ahead of the HTML so the
                     // saved file keeps its look when opened from disk. The local CSS comes after
-                    // it and wins on equal specificity. jsonSiteListItem then writes the item's
+                    // it and wins on equal specificity. scriptValoresItem then writes the item's
                     // values into the matching spans.
-                    html = "<style type='text/css'>" + allCss + cssEstilos + "</style>" + html + htmlReference +"<script type='text/javascript'>" + templatejs + jsonSiteListItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody') == null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  = '' </script>";
+                    html = "<style type='text/css'>" + allCss + cssEstilos + "</style>" + html + htmlReference +"<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody') == null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  = '' </script>";
                     // The file name comes from nombrePaginasSite, a form field set just before
                     // Navigate. The handler writes the page of whichever item set it last.
                     System.IO.File.WriteAllText(nameCarpetas + nombrePaginasSite + ".html", html);
@@ -1383,7 +1383,7 @@ namespace AppShareDownloadListItem
                     }
 
 
-                    html = "<style type='text/css'>" + allCss + cssEstilos + "</style>" + html + htmlReference + "<script type='text/javascript'>" + templatejs + jsonSiteListItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody') == null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  = '' </script>";
+                    html = "<style type='text/css'>" + allCss + cssEstilos + "</style>" + html + htmlReference + "<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' : document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody') == null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  = '' </script>";
                     // The file name comes from idItemsSite, set from the current row before
                     // navigation, so the handler must fire while that row is still current.
                     System.IO.File.WriteAllText(nameCarpetas + idItemsSite + ".html", html);
