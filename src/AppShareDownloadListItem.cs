@@ -513,7 +513,7 @@ namespace AppShareDownloadListItem
                                 // Documents are saved flat under Documentos by file name. Files
                                 // with the same name in different folders map to one local path,
                                 // and an existing file is skipped.
-                                localPath = RutaContenedorExportacion + "Documentos\\" + Path.GetFileName(columnLocationContemt.ToString());
+                                localPath = RutaContenedorExportacion + RutaCarpeta_Documentos + "\\" + Path.GetFileName(columnLocationContemt.ToString());
                                 if (contextConect == null)
                                 {
                                     lblErrorApp.Visible = true;
@@ -1273,7 +1273,7 @@ namespace AppShareDownloadListItem
                 rootPath = cboxUnidad.SelectedValue.ToString();
                 // Excel output goes to an "Excel" subfolder without a trailing slash, hence the
                 // "\\" added before the file name.
-                RutaContenedorExportacion = rootPath + "DownloadSharePointListItem\\Excel";
+                RutaContenedorExportacion = rootPath + "DownloadSharePointListItem\\" + RutaCarpeta_Excel;
                 using (var wb = new XLWorkbook())
                 {
                     VerificarCarpetaExistente(RutaContenedorExportacion);
@@ -1317,7 +1317,7 @@ namespace AppShareDownloadListItem
             string strFilePath2 = "Resources\\jsDisabled.txt";
             string templatejs = System.IO.File.ReadAllText(strFilePath2);
             //directorio 
-            string nameCarpetas = RutaContenedorExportacion + "Documentos\\";
+            string nameCarpetas = RutaContenedorExportacion + RutaCarpeta_Documentos + "\\";
             // DocumentCompleted also fires for frames inside the page. Only the event for the
             // top-level URL, once the browser reports Complete, writes the file, so each item is
             // saved once.
@@ -1366,7 +1366,7 @@ namespace AppShareDownloadListItem
             string strFilePath2 = "Resources\\jsDisabled.txt";
             string templatejs = System.IO.File.ReadAllText(strFilePath2);
             //directorio 
-            string nameCarpetas = RutaContenedorExportacion + "Formularios\\";
+            string nameCarpetas = RutaContenedorExportacion + RutaCarpeta_Html + "\\";
             if (e.Url == myWebBrowser.Url && myWebBrowser.ReadyState == WebBrowserReadyState.Complete)
             {
 
