@@ -78,7 +78,7 @@ namespace AppShareDownloadListItem
 
             var unidades = DriveInfo.GetDrives().Where(unidad => unidad.DriveType != DriveType.CDRom);
             //Asignar la fuente de datos
-            cboxUnidad.DataSource = unidades.ToList(); ;
+            cboxUnidad.DataSource = unidades.ToList();
             //Inicializar mensaje de error.
             lblSiteSearchError.Text = "";
             lblSiteSearchError.Visible = false;
@@ -268,11 +268,9 @@ namespace AppShareDownloadListItem
         {
             DataTable dt = new DataTable();
             string row = string.Empty;
-            string rows = string.Empty;
             string title = string.Empty;
             List<string> rowList = new List<string>();
             string[] titles = new string[] { };
-            string titulosSite = string.Empty;
             // rootpath tiene el valor del disco seleccionado ejecutar funcion cboxunidad
             if (cboxUnidad.SelectedValue.ToString() != string.Empty)
             {
@@ -404,8 +402,7 @@ namespace AppShareDownloadListItem
                 }
                 // Drops the trailing "µ" so the later split gives one cell per column with no
                 // extra empty cell.
-                rows = row.Remove(row.Length - 1, 1);
-                rowList.AddRange(new string[] { rows });
+                rowList.Add(row.Remove(row.Length - 1, 1));
                 row = "";
 
             }
@@ -417,9 +414,7 @@ namespace AppShareDownloadListItem
                 {
                     if (!DetetarCamposNoRequeridos(field.InternalName))
                     {
-                        var refName = field.Title;
-                        title = title + refName + "µ";
-                        titulosSite = titulosSite + field.InternalName + "µ";
+                        title = title + field.Title + "µ";
                         nombresInternosColumnas = nombresInternosColumnas + field.InternalName + "µ";
                     }
                 }
@@ -429,9 +424,7 @@ namespace AppShareDownloadListItem
             nombresInternosColumnas = nombresInternosColumnas.Remove(nombresInternosColumnas.Length - 1, 1);
             #endregion
             string titlesCol = title.Remove(title.Length - 1, 1);
-            titles = new string[] { };
             titles = titlesCol.Split(new string[] { "µ" }, StringSplitOptions.None);
-            row = "";
             // Titles and row cells are built by two loops over the same fields with the same
             // Hidden and DetetarCamposNoRequeridos filter. Cell j of every row therefore belongs
             // to column j. If either filter changes without the other, columns shift.
@@ -445,7 +438,6 @@ namespace AppShareDownloadListItem
             bool Errores = false;
             string columnLocationContemt = string.Empty;
             string localPath = string.Empty;
-            string mensaje = string.Empty;
             int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
@@ -504,16 +496,14 @@ namespace AppShareDownloadListItem
                         foreach (DataRow adjunto in dt.Rows)
                         {
                             columnLocationContemt = adjunto[columnNameLink].ToString();
-                            // Errores holds whether the "Name" cell has text. Only rows with a
-                            // real name, not "N/A", are downloaded.
-                            Errores = !string.IsNullOrEmpty(columnLocationContemt);
-                            if (Errores && columnLocationContemt != "N/A")
+                            // Only rows with a real name, not "N/A", are downloaded.
+                            if (!string.IsNullOrEmpty(columnLocationContemt) && columnLocationContemt != "N/A")
                             {
 
                                 // Documents are saved flat under Documentos by file name. Files
                                 // with the same name in different folders map to one local path,
                                 // and an existing file is skipped.
-                                localPath = RutaContenedorExportacion + RutaCarpeta_Documentos + "\\" + Path.GetFileName(columnLocationContemt.ToString());
+                                localPath = RutaContenedorExportacion + RutaCarpeta_Documentos + "\\" + Path.GetFileName(columnLocationContemt);
                                 if (contextConect == null)
                                 {
                                     lblErrorApp.Visible = true;
@@ -546,7 +536,7 @@ namespace AppShareDownloadListItem
                                             if (listDownload.BaseTemplate == 115)
                                             {
                                                 var urlArchivolocal = listItem["FileRef"].ToString();
-                                                FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocal.ToString());
+                                                FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocal);
                                                 XDocument doc = new XDocument();
                                                 using (fileInfo.Stream)
                                                 using (MemoryStream dataStream = new MemoryStream())
@@ -681,17 +671,8 @@ namespace AppShareDownloadListItem
         public void DescargarFormularios(DataTable dt, string urlLista)
         {
             bool Errores = false;
-            string columnLocationContemt = string.Empty;
-            string localPath = string.Empty;
-            string mensaje = string.Empty;
             int archivosDescargados = 0;
-            string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
-            string columnNameLink = "Name";
-            string contenidoFormularioInfopath = string.Empty;
-            string nombreFormulario = string.Empty;
-            string rutaGuardaTemporal = string.Empty;
-            string rutaTemporal = string.Empty;
             try
             {
                 if (dt != null && dt.Rows.Count > 0)
@@ -888,19 +869,13 @@ namespace AppShareDownloadListItem
         public void DescargarFormulariosDoc(DataTable dt, string urlLista)
         {
             bool Errores = false;
-            string columnLocationContemt = string.Empty;
-            string localPath = string.Empty;
-            string mensaje = string.Empty;
             int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
-            string columnNameLink = "Name";
             string contenidoFormularioInfopath = string.Empty;
             string nombreFormulario = string.Empty;
             string rutaGuardaTemporal = string.Empty;
             string rutaTemporal = string.Empty;
-            string nombreArchivoCab = string.Empty;
-            string htmlFormularioSite = string.Empty;
             try
             {
                 if (dt != null && dt.Rows.Count > 0)
@@ -971,7 +946,7 @@ namespace AppShareDownloadListItem
                             // through QueryString. For form libraries the FormServer path is built
                             // but the content is rendered locally from XSL.
                             urlAsiteDownload = !plantillaFormulario ? siteResultadoPath + listDownload.DefaultDisplayFormUrl : siteResultadoPath + "/_layouts/15/FormServer.aspx";
-                            var nameFile = Path.GetFileName(nombreFormulario.ToString());
+                            var nameFile = Path.GetFileName(nombreFormulario);
                             string[] columnasInternas = nombresInternosColumnas.Split(new string[] { "µ" }, StringSplitOptions.None);
                             scriptValoresItem = string.Empty;
                             for (int j = 0; j < columnasInternas.Length; j++)
@@ -1032,8 +1007,7 @@ namespace AppShareDownloadListItem
                                                                      "</Where>" +
                                                                 "</Query>" +
                                                              "</View>";
-                                        ListItemCollection collListFormTemplate = null;
-                                        collListFormTemplate = listFormTemplate.GetItems(camlQueryItem);
+                                        ListItemCollection collListFormTemplate = listFormTemplate.GetItems(camlQueryItem);
                                         contextUrlSite.Load(collListFormTemplate);
                                         contextUrlSite.ExecuteQuery();
                                         if (collListFormTemplate.Count() > 0)
@@ -1076,7 +1050,7 @@ namespace AppShareDownloadListItem
                                     string rutaDocument = RutaContenedorExportacion +  RutaCarpeta_Html + "\\" + nombreFormulario.Split(new string[] { "." }, StringSplitOptions.None)[0];
                                     VerificarCarpetaExistente(rutaDocument);
                                     string urlArchivolocalInfoPath = plantilla["FileRef"].ToString();
-                                    FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocalInfoPath.ToString());
+                                    FileInformation fileInfo = Microsoft.SharePoint.Client.File.OpenBinaryDirect(contextConect, urlArchivolocalInfoPath);
                                     XDocument doc = new XDocument();
                                     string rutaBody = rutaDocument + "\\" + nameFile;
                                     using (fileInfo.Stream)
@@ -1095,7 +1069,7 @@ namespace AppShareDownloadListItem
                                     for (int i = 0; i < fileXsltList.Count(); i++)
                                     {
                                         string xstFile = fileXsltList[i];
-                                        string xstFileName = Path.GetFileName(xstFile.ToString());
+                                        string xstFileName = Path.GetFileName(xstFile);
                                         StringBuilder result = new StringBuilder();
                                         using (XmlWriter writer = XmlWriter.Create(result))
                                         {
@@ -1446,9 +1420,7 @@ namespace AppShareDownloadListItem
                 // Day and month take two digits each, e.g. day 3 and month 11 give "0311" followed by
                 // the year, so no two days share a name. All entries from one day go to one file.
                 string fechaInforme = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00") + DateTime.Now.Year.ToString();
-                string t = string.Empty;
                 errorInforme = " Revisar el informe de errores en la siguiente ruta " + path + "\\log" + fechaInforme + ".txt";
-                string checkPath = path;
 
                 // Opens in append mode so each error adds a block to the day's file instead of
                 // replacing it.
@@ -1468,8 +1440,6 @@ namespace AppShareDownloadListItem
             catch (Exception ex)
             {
                 string fechaInforme = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00") + DateTime.Now.Year.ToString();
-                string t = string.Empty;
-                string checkPath = path;
                 rutaErrores = path;
                 // Retries the same path in the fallback. If that write fails too, the exception
                 // leaves this method.
@@ -1590,17 +1560,10 @@ namespace AppShareDownloadListItem
         }
         static void clientContext_ExecutingWebRequest(object sender, WebRequestEventArgs e)
         {
-            try
-            {
-                // Sends "f" in this header on every CSOM request so the server does not answer
-                // with forms-based sign-in, and the NetworkCredential set on the context is used
-                // instead.
-                e.WebRequestExecutor.WebRequest.Headers.Add("X-FORMS_BASED_AUTH_ACCEPTED", "f");
-            }
-            catch
-            {
-                throw;
-            }
+            // Sends "f" in this header on every CSOM request so the server does not answer
+            // with forms-based sign-in, and the NetworkCredential set on the context is used
+            // instead.
+            e.WebRequestExecutor.WebRequest.Headers.Add("X-FORMS_BASED_AUTH_ACCEPTED", "f");
         }
         public NetworkCredential GetCredentialsOrigen()
         {
@@ -1734,9 +1697,7 @@ namespace AppShareDownloadListItem
         }
         private string RemoveSpecialCharacters(string str)
         {
-            string st = Regex.Replace(str, @"[^0-9a-zA-Z]+", "");
-
-            return st;
+            return Regex.Replace(str, @"[^0-9a-zA-Z]+", "");
         }
         public static string StripHTML(string input)
         {
@@ -1834,7 +1795,6 @@ namespace AppShareDownloadListItem
                     var webContexto = contextSite.Web;
                     contextSite.Load(webContexto);
                     contextSite.ExecuteQuery();
-                    contextConect = contextSite;
                 }
             }
         }
@@ -1865,7 +1825,7 @@ namespace AppShareDownloadListItem
         {
             if (!Directory.Exists(nombreCarpeta))
             {
-                DirectoryInfo di = Directory.CreateDirectory(nombreCarpeta);
+                Directory.CreateDirectory(nombreCarpeta);
             }
         }
         public void BloquearComponentesLogueo()
