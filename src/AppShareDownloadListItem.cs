@@ -1712,8 +1712,8 @@ namespace AppShareDownloadListItem
                 return string.Empty;
             }
             // HTML-encodes the text and also turns backslash, CR, LF and U+2028/U+2029 into
-            // entities. The result is embedded in a single-quoted JS string at line 681, where raw
-            // line breaks would end the literal.
+            // entities. The result is embedded in a single-quoted JS string (scriptMensaje in
+            // DescargarFormularios), where raw line breaks would end the literal.
             return WebUtility.HtmlEncode(valor).Replace("\\", "&#92;").Replace("\r", "&#13;").Replace("\n", "&#10;").Replace("\u2028", "&#8232;").Replace("\u2029", "&#8233;");
         }
         private static string CodificarCadenaJs(string valor)
