@@ -589,14 +589,14 @@ namespace AppShareDownloadListItem
                                             }
                                             else if (listDownload.BaseTemplate == 101)
                                             {
-                                                var urlArchivolocalInfoPath = listItem["FileRef"].ToString();
-                                                var fileGetFormInfoPath = web.GetFileByServerRelativeUrl(urlArchivolocalInfoPath);
+                                                var urlDocumento = listItem["FileRef"].ToString();
+                                                var documento = web.GetFileByServerRelativeUrl(urlDocumento);
                                                 //Se carga le archivo.
-                                                contextConect.Load(fileGetFormInfoPath);
+                                                contextConect.Load(documento);
                                                 //Descargarlo
-                                                var result = fileGetFormInfoPath.OpenBinaryStream();
+                                                var result = documento.OpenBinaryStream();
                                                 contextConect.ExecuteQuery();
-                                                if (fileGetFormInfoPath != null)
+                                                if (documento != null)
                                                 {
                                                     using (System.IO.Stream fileContent = System.IO.File.Create(localPath))
                                                     {
@@ -872,7 +872,7 @@ namespace AppShareDownloadListItem
             int archivosDescargados = 0;
             string respuesta = string.Empty;
             string urlAsiteDownload = string.Empty;
-            string contenidoFormularioInfopath = string.Empty;
+            string contenidoFormulario = string.Empty;
             string nombreFormulario = string.Empty;
             string rutaGuardaTemporal = string.Empty;
             string rutaTemporal = string.Empty;
@@ -969,7 +969,7 @@ namespace AppShareDownloadListItem
 
                                     nameValueCollectionQueryString.Add("ID", itemId);
                                     wb.QueryString = nameValueCollectionQueryString;
-                                    contenidoFormularioInfopath = wb.DownloadString(urlAsiteDownload);
+                                    contenidoFormulario = wb.DownloadString(urlAsiteDownload);
                                 }
                                 else
                                 {
@@ -1170,8 +1170,8 @@ namespace AppShareDownloadListItem
                                     string templatejs = System.IO.File.ReadAllText(strFilePath2);
                                     // Same wrapping as the template branch. The page downloaded
                                     // with ID in the query string is written as <item id>.html.
-                                    contenidoFormularioInfopath = "<style type='text/css'>" + cssEstilos + "</style>" + contenidoFormularioInfopath + "<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' :document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
-                                    System.IO.File.WriteAllText(rutaGuardaTemporal + ".html", contenidoFormularioInfopath);
+                                    contenidoFormulario = "<style type='text/css'>" + cssEstilos + "</style>" + contenidoFormulario + "<script type='text/javascript'>" + templatejs + scriptValoresItem + "</script><script type='text/javascript'>document.querySelector('#idAttachmentsRow') == null ? '' :document.querySelector('#idAttachmentsRow').setAttribute('style', 'display:inline !important');document.querySelector('#idAttachmentsRow>.ms-formbody')== null ? '' : document.querySelector('#idAttachmentsRow>.ms-formbody').innerHTML  ='<a href=" + '"' + "../Documentos/" + nameFile + '"' + " target=" + '"' + "_blank" + '"' + ">" + nameFile + "</a>' </script>";
+                                    System.IO.File.WriteAllText(rutaGuardaTemporal + ".html", contenidoFormulario);
                                     Thread.Sleep(12);
                                     Application.DoEvents();
                                 }
